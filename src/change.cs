@@ -104,9 +104,7 @@ public class change : MonoBehaviour
             panel.SetActive(true);
             mask.SetActive(true);
             elec.gameObject.SetActive(true);
-            // These thresholds (750 for fish, 1000 for stab) differ from the 450 and 700 used in
-            // Update.
-            if (tap >= 750)
+            if (tap >= 450)
             {
                 fish.gameObject.SetActive(true);
             }
@@ -115,7 +113,7 @@ public class change : MonoBehaviour
                 fish.gameObject.SetActive(false);
             }
 
-            if (tap >= 1000)
+            if (tap >= 700)
             {
                 stab.gameObject.SetActive(true);
             }
