@@ -15,7 +15,7 @@ public static class Example
     static readonly string[] flags = { "doortouch", "getclick", "getelec", "getfish", "getstab" };
     static readonly string[] sounds = { "slam", "kick", "elect", "bite", "stabhand" };
     const string help = "commands: touch X Y | click X Y | up | press NAME | hold g | wait S";
-    public static Dictionary<string, GameObject> scene;
+    static Dictionary<string, GameObject> scene;
     static Vector2 finger;
 
     public static void Main()
