@@ -301,6 +301,11 @@ namespace UnityEngine
             return objects.Where(o => o.activeSelf).ToList();
         }
 
+        static List<MonoBehaviour> Scripts()
+        {
+            return Active().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        }
+
         public static IEnumerable<BoxCollider> Under(Vector3 point)
         {
             return Active().Select(o => o.GetComponent<BoxCollider>()).Where(c => c != null && c.Contains(point));
@@ -311,7 +316,7 @@ namespace UnityEngine
         /// </summary>
         public static void Begin()
         {
-            foreach (MonoBehaviour script in Active().SelectMany(o => o.components.OfType<MonoBehaviour>()))
+            foreach (MonoBehaviour script in Scripts())
             {
                 if (!script.started)
                 {
@@ -350,7 +355,7 @@ namespace UnityEngine
                 doomed.Remove(gone);
             }
             Begin();
-            foreach (MonoBehaviour script in Active().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+            foreach (MonoBehaviour script in Scripts())
             {
                 if (script.gameObject.activeSelf)
                 {
