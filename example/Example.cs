@@ -111,7 +111,8 @@ public static class Example
             case "touch/3":
                 finger = new Vector2(Number(words[1]), Number(words[2]));
                 Input.touches = new[] { new Touch { position = finger, phase = TouchPhase.Began } };
-                Input.mousePosition = finger;
+                // As Unity's default touch simulation does, the touch is also a mouse press.
+                Engine.Click(finger);
                 Engine.Frame();
                 break;
             case "click/3":

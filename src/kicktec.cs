@@ -155,6 +155,12 @@ public class kicktec : MonoBehaviour
     /// </summary>
     private void OnMouseDown()
     {
+        // A touch also arrives here as a mouse press; the touch branch in Update counts it.
+        if (Input.touchCount > 0)
+        {
+            return;
+        }
+
         pos.x = Random.Range(xmax, xmin);
         pos.y = Random.Range(ymax, ymin);
 

@@ -88,6 +88,12 @@ public class knockDoor : MonoBehaviour
 
     private void OnMouseDown()
     {
+        // A touch also arrives here as a mouse press; the touch branch in Update counts it.
+        if (Input.touchCount > 0)
+        {
+            return;
+        }
+
         anim.SetBool("doortouch", true);
         count++;
         int tap = PlayerPrefs.GetInt("tap");

@@ -43,6 +43,8 @@ public class JobTests
     {
         Start(100);
         Assert.StartsWith("tap 101 | shown second | flags getclick | sounds kick | spawned pieces.", Example.Run("touch 0 0"));
+        Example.Run("up");
+        Assert.StartsWith("tap 102 | shown second | flags getclick | sounds kick | spawned pieces.", Example.Run("click 0 0"));
     }
 
     [Fact]
