@@ -60,9 +60,7 @@ public class kicktec : MonoBehaviour
             // A tap counts only when the ray hits any collider, not only this object's.
             if (Physics.Raycast(ray, out hit))
             {
-                // Re-reads the same first touch, so only one finger is tracked.
-                Touch touch1 = Input.GetTouch(0);
-                switch(touch1.phase)
+                switch(touch.phase)
                 {
                     case TouchPhase.Began:
 

@@ -42,8 +42,7 @@ public class knockDoor : MonoBehaviour
             RaycastHit hit;
             if (Physics.Raycast(ray, out hit))
             {
-                Touch touch1 = Input.GetTouch(0);
-                switch(touch1.phase)
+                switch(touch.phase)
                 {
                     case TouchPhase.Began:
                         anim.SetBool("doortouch", true);
