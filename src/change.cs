@@ -36,7 +36,7 @@ public class change : MonoBehaviour
             second.SetActive(false);
             plus.gameObject.SetActive(false);
             punch.gameObject.SetActive(false);
-            panel.gameObject.SetActive(false);
+            panel.SetActive(false);
             mask.SetActive(false);
         }
 
@@ -45,7 +45,7 @@ public class change : MonoBehaviour
             first.SetActive(false);
             second.SetActive(true);
             plus.gameObject.SetActive(false);
-            panel.gameObject.SetActive(false);
+            panel.SetActive(false);
             punch.gameObject.SetActive(false);
             mask.SetActive(false);
         }
@@ -81,7 +81,7 @@ public class change : MonoBehaviour
             end.SetActive(true);
             replay.gameObject.SetActive(true);
             plus.gameObject.SetActive(false);
-            panel.gameObject.SetActive(false);
+            panel.SetActive(false);
             elec.gameObject.SetActive(false);
             fish.gameObject.SetActive(false);
             stab.gameObject.SetActive(false);

@@ -77,8 +77,6 @@ namespace UnityEngine
         public Transform transform = new Transform();
         public List<Component> components = new List<Component>();
 
-        public GameObject gameObject => this;
-
         public GameObject(string name)
         {
             this.name = name;
